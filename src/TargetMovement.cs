@@ -21,7 +21,7 @@ public class TargetMovement : MonoBehaviour {
 	public AudioPlay audioPlayScript;
 	public Ouch ouchScript;
 	public HitEffect hitEffect;
-	public ae throwback;
+	public ThrowBackObject throwback;
 	public Texture[] texture;
 	public Transform[] obj;
 	public MainLogic mainLogic;
