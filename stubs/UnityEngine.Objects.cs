@@ -64,21 +64,19 @@ namespace UnityEngine
             foreach (var child in transform.children) child.gameObject.SetActiveRecursively(state);
         }
 
-        public T AddComponent<T>() where T : Component, new()
+        public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
+        public Component AddComponent(Type type) => Add((Component)Activator.CreateInstance(type));
+
+        internal Component Add(Component component)
         {
-            var component = new T { gameObject = this };
+            component.gameObject = this;
             components.Add(component);
             return component;
         }
 
-        internal void Add(Component component)
-        {
-            component.gameObject = this;
-            components.Add(component);
-        }
-
         public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+        public Component[] GetComponents(Type type) => components.FindAll(type.IsInstanceOfType).ToArray();
         public Renderer renderer => GetComponent<Renderer>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Animation animation => GetComponent<Animation>();
