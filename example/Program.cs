@@ -71,7 +71,8 @@ public static class Program
             var inView = p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
             var renderer = go.renderer;
             if (inView && renderer && renderer.enabled)
-                Console.WriteLine($"  {go.name} at ({p.x:0}, {p.y:0}) {renderer.material.mainTexture?.name}");
+                Console.WriteLine($"  {go.name} at ({p.x:0}, {p.y:0}) {renderer.material.mainTexture?.name}" +
+                                  (go.transform.lossyScale.x != 1 ? $" size {go.transform.lossyScale.x:0.00}" : ""));
             var text = go.GetComponent<TextMesh>();
             if (inView && text) Console.WriteLine($"  {go.name} says {text.text}");
             var animation = go.animation;

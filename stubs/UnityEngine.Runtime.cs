@@ -68,7 +68,9 @@ namespace UnityEngine
                 else if (co.waitFor != null ? co.waitFor.done : Time.time >= co.resumeAt - 1e-4f) Step(co);
             }
             coroutines.RemoveAll(co => co.done);
-            GUI.Begin();
+            GUI.Begin(false);
+            Send("OnGUI");
+            GUI.Begin(true);
             Send("OnGUI");
             foreach (var d in destroys.ToArray())
             {
@@ -383,20 +385,24 @@ namespace UnityEngine
         }
     }
 
-    // Records each frame's draws. A button is pressed in the frame in which the finger lifts inside
-    // the rect that it went down in; GUI y runs down from the top.
+    // OnGUI runs twice a frame, as in the engine: an input pass, in which a button is pressed in the
+    // frame in which the finger lifts inside the rect that it went down in, then a repaint pass,
+    // whose draws are kept. GUI y runs down from the top.
     public static class GUI
     {
         public static GUISkin skin;
         static Vector2 downAt;
+        static bool repaint;
         static List<string> drawing = new List<string>();
         public static IReadOnlyList<string> LastFrame { get; private set; } = new List<string>();
 
         static Vector2 InGui(Vector2 p) => new Vector2(p.x, Screen.height - p.y);
 
-        internal static void Begin()
+        internal static void Begin(bool repaintPass)
         {
-            LastFrame = drawing = new List<string>();
+            repaint = repaintPass;
+            drawing = new List<string>();
+            if (repaint) LastFrame = drawing;
             if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began) downAt = InGui(Input.GetTouch(0).position);
         }
 
@@ -408,7 +414,7 @@ namespace UnityEngine
         static bool Pressed(Rect position, string draw)
         {
             drawing.Add(draw);
-            return Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && downAt.Inside(position) &&
+            return !repaint && Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && downAt.Inside(position) &&
                    InGui(Input.GetTouch(0).position).Inside(position);
         }
     }
