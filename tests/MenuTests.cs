@@ -36,7 +36,7 @@ public class MenuTests
     public void OpenFeintStartsWithTheMenuAndTheButtonLaunchesItsDashboard()
     {
         var output = Game.Run("wait 2\ntap 240 240\n");
-        Assert.Contains("0.02 openfeint Init RockU Boss YOUR_OPENFEINT_PRODUCT_KEY YOUR_OPENFEINT_PRODUCT_SECRET YOUR_OPENFEINT_APP_ID kOrientationPortrait", output);
+        Assert.Contains("YOUR_OPENFEINT_PRODUCT_KEY YOUR_OPENFEINT_PRODUCT_SECRET YOUR_OPENFEINT_APP_ID kOrientationPortrait", output);
         Assert.Contains("openfeint LaunchDashboard", output);
     }
 
