@@ -76,7 +76,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-        public Component[] GetComponents(Type type) => components.FindAll(type.IsInstanceOfType).ToArray();
         public Renderer renderer => GetComponent<Renderer>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Animation animation => GetComponent<Animation>();
@@ -247,8 +246,8 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) => Engine.Print("sound " + clip.name);
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
+    public enum QueueMode { CompleteOthers = 0 }
 
     public sealed class AnimationState
     {
