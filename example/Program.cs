@@ -64,7 +64,7 @@ public static class Program
     {
         var camera = Camera.main;
         var blur = camera.gameObject.GetComponent<BlurEffect>();
-        Console.WriteLine($"{Time.time:0.00} camera at {camera.transform.position}{(blur && blur.enabled ? " blurred" : "")}");
+        Engine.Print($"camera at {camera.transform.position}{(blur && blur.enabled ? " blurred" : "")}");
         foreach (var go in Engine.Objects.Where(o => o.active))
         {
             var p = camera.WorldToScreenPoint(go.transform.position);

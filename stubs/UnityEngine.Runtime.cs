@@ -1,7 +1,7 @@
 // Stand-in for the engine's runtime (UnityEngine): the frame loop of fixed 0.02 s steps, messages
 // found by reflection, coroutines, box physics, time, screen, touch input, immediate-mode GUI,
 // PlayerPrefs in a text file, and Application. Each outward effect prints one line,
-// "<game time> <what>", to Engine.Out. Engine is what the host drives it with.
+// "<game time> <what>", to standard output. Engine is what the host drives it with.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public static TextWriter Out = Console.Out;
         public static bool Quitting;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static int frame, pendingLevel = -1;
@@ -24,7 +23,7 @@ namespace UnityEngine
         static Action<int> buildLevel;
 
         public static IEnumerable<GameObject> Objects => objects;
-        public static void Print(string what) => Out.WriteLine($"{Time.time:0.00} {what}");
+        public static void Print(string what) => Console.WriteLine($"{Time.time:0.00} {what}");
 
         // Starts at level 0, which buildLevel builds as it builds every level that is loaded.
         public static void Start(Action<int> buildLevel, string prefsFile)
