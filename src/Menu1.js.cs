@@ -107,7 +107,7 @@ public class Menu1 : MonoBehaviour
         GUI.skin = mySkin;
         if(showMenu)
         {
-            RectMoveToRect();
+            if(Event.current.type==EventType.Repaint)RectMoveToRect();
             if(GUI.Button(palyRect,playTexture))
             {
                 showLoadTexture = true;

@@ -40,6 +40,7 @@ public class ThrowBucket : MonoBehaviour
             this.Reset();
         }
         else {
+            this.audioPlayScript.PlayCommonSound();
             this.StartCoroutine_Auto(this.ShowEffect());
             TargetMovement.continuousHit = 0;
             yield return new WaitForSeconds(1);

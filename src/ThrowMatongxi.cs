@@ -51,6 +51,7 @@ public class ThrowMatongxi : MonoBehaviour {
         }
         else
         {
+            audioPlayScript.PlayCommonSound();
             StartCoroutine(ShowEffect());
             // continuousHit is static, so a miss here clears the streak built by every throw
             // script.

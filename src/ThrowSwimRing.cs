@@ -42,6 +42,7 @@ public class ThrowSwimRing : MonoBehaviour {
         }
         else
         {
+            audioPlayScript.PlayCommonSound();
             StartCoroutine(ShowEffect());
             // continuousHit is static, so a miss here clears the streak built by every throw
             // script.

@@ -384,6 +384,15 @@ namespace UnityEngine
         }
     }
 
+    public enum EventType { Layout, Repaint }
+
+    // The event that OnGUI runs for: Layout in the input pass, Repaint in the repaint pass.
+    public class Event
+    {
+        public static Event current = new Event();
+        public EventType type;
+    }
+
     // OnGUI runs twice a frame, as in the engine: an input pass, in which a button is pressed in the
     // frame in which the finger lifts inside the rect that it went down in, then a repaint pass,
     // whose draws are kept. GUI y runs down from the top.
@@ -400,6 +409,7 @@ namespace UnityEngine
         internal static void Begin(bool repaintPass)
         {
             repaint = repaintPass;
+            Event.current.type = repaint ? EventType.Repaint : EventType.Layout;
             drawing = new List<string>();
             if (repaint) LastFrame = drawing;
             if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began) downAt = InGui(Input.GetTouch(0).position);

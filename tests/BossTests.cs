@@ -11,15 +11,15 @@ public class BossTests
     public void AFullBarEnragesTheBossWhoThrowsBackThriceThenWalksOn()
     {
         var output = Game.Run(SixHits + "show\nwait 14.6\nshow\n", Game.Prefs("TotalGold=100\n"));
-        var full = output.Substring(output.IndexOf("25.70 sound hit"));
+        var full = output.Substring(output.IndexOf("27.20 sound hit"));
         var shows = full.Split(" camera at ");
         Assert.Contains("Target at (265, 293) boss2", shows[1]);
         Assert.Contains("AngerFire at (266, 359) anger_fire", shows[1]);
         Assert.Contains("gui texture (120, 30, 240, 30) bar", shows[1]);
         Assert.Contains("GoldAmount says 69", shows[1]);
-        Assert.Contains("27.60 sound throwback2", full);
-        Assert.Contains("32.60 sound throwback2", full);
-        Assert.Contains("37.60 sound throwback0", full);
+        Assert.Contains("29.10 sound throwback2", full);
+        Assert.Contains("34.10 sound throwback2", full);
+        Assert.Contains("39.10 sound throwback0", full);
         Assert.Contains("Target plays walk", shows[2]);
         Assert.DoesNotContain("AngerFire", shows[2]);
         Assert.Contains("gui texture (120, 30, 0, 30) bar", shows[2]);
@@ -39,8 +39,8 @@ public class BossTests
         Assert.DoesNotContain("spotted", hidden);
 
         var seen = Game.Run(Game.ToLevel1 + Game.FastThrow + "wait 5\n");
-        Assert.Contains("5.58 sound spotted3", seen);
-        Assert.Contains("6.82 sound throwback2", seen);
+        Assert.Contains("7.08 sound spotted3", seen);
+        Assert.Contains("8.32 sound throwback2", seen);
     }
 
     [Fact]
@@ -49,7 +49,7 @@ public class BossTests
         var output = Game.Run(Game.ToLevel1 + Game.FastThrow + "wait 5.02\nshow\nwait 1.1\nshow\nwait 4\nshow\n" +
                               "tilt -0.4\nwait 1.5\nshow\ntilt -1\nwait 0.2\nshow\n");
         var shows = output.Split(" camera at ");
-        Assert.Contains("7.16 sound throwback_hit", output);
+        Assert.Contains("8.66 sound throwback_hit", output);
         Assert.Contains("(-40.85, 11.00, -0.28) blurred", shows[1]);
         Assert.Contains("CurrentScore says 0", shows[1]);
         Assert.Contains("GoldAmount says -3", shows[1]);
@@ -60,8 +60,8 @@ public class BossTests
         Assert.StartsWith("(-42.69, 11.00, 0.00)\n", shows[5]);
 
         var dodges = Game.Run(SixHits + "wait 18\n", Game.Prefs("TotalGold=100\n"));
-        Assert.Contains("27.60 sound throwback2\n27.90 sound special", dodges);
+        Assert.Contains("29.10 sound throwback2\n29.40 sound special", dodges);
         // The fifth dodge, the second after the first sudden throw was armed, arms one again.
-        Assert.Contains("37.90 sound special\n43.60 sound special\n44.90 sound throwback2\n45.18 sound special", dodges);
+        Assert.Contains("39.40 sound special\n45.10 sound special\n46.40 sound throwback2\n46.68 sound special", dodges);
     }
 }

@@ -8,7 +8,7 @@ using Xunit;
 public static class Game
 {
     // From the menu's start to level 1, once the buttons have settled.
-    public const string ToLevel1 = "wait 2\ntap 240 540\nwait 0.1\n";
+    public const string ToLevel1 = "wait 3.5\ntap 240 540\nwait 0.1\n";
     // A fast straight upward swipe from the throw view.
     public const string FastThrow = "touch 240 300\nmove 240 350\nup\n";
     // With the phone tilted, buys the guaranteed hit from the rack, then tilts back.

@@ -5,23 +5,23 @@ public class MenuTests
     [Fact]
     public void ButtonsFallIntoPlaceAndPlayLoadsTheGame()
     {
-        var output = Game.Run("wait 1\nshow\nwait 2\nshow\ntouch 240 540\nup\nshow\n");
-        var falling = output.Substring(0, output.IndexOf("3.00 camera"));
-        Assert.Contains("1.00 camera at (-40.85, 11.00, 0.00)", falling);
+        var output = Game.Run("wait 2\nshow\nwait 1.5\nshow\ntouch 240 540\nup\nshow\n");
+        var falling = output.Substring(0, output.IndexOf("3.50 camera"));
+        Assert.Contains("2.00 camera at (-40.85, 11.00, 0.00)\n  gui button (120, 740, 240, 120) play", falling);
         Assert.DoesNotContain("moregame", falling);
-        Assert.Contains("3.00 camera at (-41.35, 11.00, 0.00)", output);
+        Assert.Contains("3.50 camera at (-41.85, 11.00, 0.00)", output);
         Assert.Contains("gui button (120, 200, 240, 120) play", output);
         Assert.Contains("gui button (120, 350, 240, 120) tutorial", output);
         Assert.Contains("gui button (120, 500, 240, 120) openfeint", output);
         Assert.Contains("gui texture (400, 720, 80, 80) moregame", output);
         Assert.Contains("gui texture (0, 0, 480, 800) loading", output);
-        Assert.Contains("3.04 level 1", output);
+        Assert.Contains("3.54 level 1", output);
     }
 
     [Fact]
     public void TutorialStepsThroughItsImagesAndMenuGoesBack()
     {
-        var output = Game.Run("wait 2\ntap 240 390\nwait 0.1\nshow\ntap 375 38\nwait 0.1\nshow\ntap 375 38\ntap 375 38\nwait 0.1\nshow\ntap 105 38\nwait 0.1\nshow\n");
+        var output = Game.Run("wait 3.5\ntap 240 390\nwait 0.1\nshow\ntap 375 38\nwait 0.1\nshow\ntap 375 38\ntap 375 38\nwait 0.1\nshow\ntap 105 38\nwait 0.1\nshow\n");
         var shows = output.Split(" camera at ");
         Assert.Contains("Tutorial shows step0 (0, 0, 480, 800)", shows[1]);
         Assert.Contains("next", shows[1]);
@@ -35,7 +35,7 @@ public class MenuTests
     [Fact]
     public void OpenFeintStartsWithTheMenuAndTheButtonLaunchesItsDashboard()
     {
-        var output = Game.Run("wait 2\ntap 240 240\n");
+        var output = Game.Run("wait 3.5\ntap 240 240\n");
         Assert.Contains("YOUR_OPENFEINT_PRODUCT_KEY YOUR_OPENFEINT_PRODUCT_SECRET YOUR_OPENFEINT_APP_ID kOrientationPortrait", output);
         Assert.Contains("openfeint LaunchDashboard", output);
     }
@@ -43,7 +43,7 @@ public class MenuTests
     [Fact]
     public void MoreGamesOpensTheMarketSearch()
     {
-        Assert.Contains("url market://search?q=pub:JalteFen", Game.Run("wait 2\ntap 440 40\n"));
+        Assert.Contains("url market://search?q=pub:JalteFen", Game.Run("wait 3.5\ntap 440 40\n"));
     }
 
     [Fact]

@@ -66,8 +66,8 @@ public class ShopTests
         var round = Game.BuyHit + Game.FastThrow + "tilt -1\nwait 0.5\nshow\nwait 3.1\n";
         var windUps = Game.Run(Game.ToLevel1 + round + round + round + round, Game.Prefs("TotalGold=100\n")).Split(" camera at ");
         Assert.Contains("LeanPhone shows leanphone", windUps[2]);
-        Assert.Contains("8.02 sound special", windUps[2]);
-        Assert.Contains("16.50 sound throwback2", windUps[4]);
+        Assert.Contains("9.52 sound special", windUps[2]);
+        Assert.Contains("18.00 sound throwback2", windUps[4]);
         Assert.DoesNotContain("LeanPhone", windUps[4]);
     }
 

@@ -20,8 +20,8 @@ public class ThrowTests
                               "tilt -1\nwait 0.3\ntap 96 246\ntilt 0\nwait 0.3\ntouch 240 300\nwait 1\nmove 240 400\nup\nwait 0.3\nshow\nwait 0.4\nshow\n");
         var shows = output.Split(" camera at ");
         Assert.Contains("LandEffect(Clone) at (382, 235) land_effect", shows[1]);
-        Assert.Contains("SwimRing at (240, 284) swimring size 1.41", shows[2]);
-        Assert.Contains("LandEffect(Clone) at (240, 60) land_effect", shows[3]);
+        Assert.Contains("SwimRing at (240, 283) swimring size 1.41", shows[2]);
+        Assert.Contains("LandEffect(Clone) at (240, 59) land_effect", shows[3]);
     }
 
     [Fact]
@@ -38,7 +38,7 @@ public class ThrowTests
     {
         var output = Game.Run(Game.ToLevel1 + Game.FastThrow + "wait 0.95\nshow\nwait 3.4\nshow\n");
         var hit = output.Split(" camera at ")[1];
-        Assert.Contains("3.04 sound hit", output);
+        Assert.Contains("4.54 sound hit", output);
         Assert.Contains("Target at (240, 234) boss1", hit);
         Assert.Contains("Target plays L_head", hit);
         Assert.Contains("CurrentScore says 2", hit);
@@ -52,14 +52,16 @@ public class ThrowTests
     [Fact]
     public void AMissLandsResetsTheRoundAndTheEffectGoesBackToThePool()
     {
-        var output = Game.Run(Game.ToLevel1 + "touch 240 300\nwait 1\nmove 240 400\nup\nwait 0.7\nshow\nwait 1\nshow\nwait 1\nshow\n");
+        var output = Game.Run(Game.ToLevel1 + "touch 240 300\nwait 1\nmove 240 400\nup\nwait 0.7\nshow\nwait 1\nshow\nwait 1\nshow\n" +
+                              "tilt -1\nwait 0.3\ntap 356 353\ntilt 0\nwait 0.3\ntouch 240 300\nwait 1\nmove 240 400\nup\nwait 0.7\n");
         var shows = output.Split(" camera at ");
-        Assert.Contains("3.20 sound tap\n3.82 sound tap", output);
-        Assert.Contains("LandEffect(Clone) at (240, 60) land_effect", shows[1]);
+        Assert.Contains("4.70 sound tap\n5.32 sound tap", output);
+        Assert.Contains("LandEffect(Clone) at (240, 59) land_effect", shows[1]);
         Assert.DoesNotContain("Cake", shows[1]);
         Assert.Contains("Cake at (240, 196) cake", shows[2]);
         Assert.DoesNotContain("LandEffect", shows[3]);
         Assert.Contains("CurrentScore says 0", shows[3]);
+        Assert.Contains("9.10 sound tap\n9.72 sound tap", output);
     }
 
     [Fact]
