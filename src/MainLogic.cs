@@ -226,8 +226,8 @@ public class MainLogic : MonoBehaviour
             {
                 // 判断完成之前，确定不变的数值
                 var touchSpeed = (touchEnded - touchBegan).magnitude / (touchEndedtime - touchBeganTime);
-                // Speed is in pixels per second. A speed of 100 or less gives -0.28 (steepest arc), and
-                // 1100 or more gives -0.10. Faster swipes fly flatter.
+                // Speed is in pixels per second. A speed of 100 or less gives -0.28 (steepest arc),
+                // and 1100 or more gives -0.10. Faster swipes fly flatter.
                 functionFactor = Mathf.Clamp01((touchSpeed - 100) / 1000) * 0.18f - 0.28f;
             }
 

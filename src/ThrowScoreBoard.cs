@@ -47,9 +47,9 @@ public class ThrowScoreBoard : MonoBehaviour {
         }
         else
         {
+            audioPlayScript.PlayCommonSound();
             // The effect runs on its own coroutine, so it lasts two seconds while the reset comes
             // after one.
-            audioPlayScript.PlayCommonSound();
             StartCoroutine(ShowEffect());
             TargetMovement.continuousHit = 0;
 			yield return new WaitForSeconds(1);

@@ -400,7 +400,6 @@ namespace UnityEngine
     {
         public static GUISkin skin;
         static Vector2 downAt;
-        static bool repaint;
         static List<string> drawing = new List<string>();
         public static IReadOnlyList<string> LastFrame { get; private set; } = new List<string>();
 
@@ -408,10 +407,9 @@ namespace UnityEngine
 
         internal static void Begin(bool repaintPass)
         {
-            repaint = repaintPass;
-            Event.current.type = repaint ? EventType.Repaint : EventType.Layout;
+            Event.current.type = repaintPass ? EventType.Repaint : EventType.Layout;
             drawing = new List<string>();
-            if (repaint) LastFrame = drawing;
+            if (repaintPass) LastFrame = drawing;
             if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began) downAt = InGui(Input.GetTouch(0).position);
         }
 
@@ -423,7 +421,8 @@ namespace UnityEngine
         static bool Pressed(Rect position, string draw)
         {
             drawing.Add(draw);
-            return !repaint && Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && downAt.Inside(position) &&
+            return Event.current.type != EventType.Repaint && Input.touchCount == 1 &&
+                   Input.GetTouch(0).phase == TouchPhase.Ended && downAt.Inside(position) &&
                    InGui(Input.GetTouch(0).position).Inside(position);
         }
     }
