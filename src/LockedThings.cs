@@ -19,18 +19,9 @@ public class LockedThings : MonoBehaviour
     public Texture hitTexture;
     private Texture textureShownONGUI;
 
-    public LockedThings()
-    {
-    }
-
-    static LockedThings()
-    {
-    }
-
     public virtual void Awake()
     {
-        var array = GameObject.FindWithTag("GoldAmount");
-        goldAmountShowScript = (GoldAmountShow)array.GetComponent(typeof(GoldAmountShow));
+        goldAmountShowScript = (GoldAmountShow)GameObject.FindWithTag("GoldAmount").GetComponent(typeof(GoldAmountShow));
         // Gives OnGUI a texture to draw before the first tap picks one.
         textureShownONGUI = lockTexture[0];
     }
@@ -53,7 +44,7 @@ public class LockedThings : MonoBehaviour
             {
                 // The hit texture marks the guaranteed-hit offer, so the same button buys that
                 // instead of an unlock.
-                if ((UnityEngine.Object)textureShownONGUI == (UnityEngine.Object)hitTexture)
+                if (textureShownONGUI == hitTexture)
                 {
                     StartHit();
                 }
@@ -87,8 +78,7 @@ public class LockedThings : MonoBehaviour
             goldAmountShowScript.UpdateGoldAmount(i * -1);
             showLockTexture = false;
             audioPlayScript.PlayCommonSound();
-            var oneHundredPercent = true;
-            mainLogicScript.SetOneHundredPercent(oneHundredPercent);
+            mainLogicScript.SetOneHundredPercent(true);
         }
     }
 

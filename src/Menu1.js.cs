@@ -203,9 +203,4 @@ public class Menu1 : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         Menu2.happenOnce = false;
     }
-    
-    public virtual void Main ()
-    {
-    }
-    
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 /// <summary>
 /// Thrown-back object that the target sends at the camera. It cycles through throwobackThing, and
@@ -19,17 +18,13 @@ public class ThrowBackObject : MonoBehaviour
     public TargetMovement targetMovementScript;
     public ScoreShow scoreShowScript;
     public GoldAmountShow goldAmountShowScript;
-    private bool beforeThrow;
+    private bool beforeThrow = true;
     private int i;
-    private int suddenThrow;
     /// <summary>
     /// suddenThrow starts at -1, so non-camera hits count 0, 1, 2, 0, 1 and so on.
     /// TurnOnSuddenThrow fires on the 2nd, 5th, 8th hit.
     /// </summary>
-    public ThrowBackObject() {
-        this.beforeThrow = true;
-        this.suddenThrow = -1;
-    }
+    private int suddenThrow = -1;
     public virtual void Awake() {
         // The collision matrix is global, so these calls affect every object on layer 12, not only
         // this one.
@@ -55,7 +50,7 @@ public class ThrowBackObject : MonoBehaviour
     public virtual void ShowThrowobackThing() {
         // i advances before anything is shown, so the first shown entry is index 1. With 3 entries
         // it goes 1, 2, 0. An empty array throws DivideByZeroException here.
-        this.i = ((int)(checked(this.i + 1))) % this.throwobackThing.Length;
+        this.i = (this.i + 1) % this.throwobackThing.Length;
         this.beforeThrow = true;
         this.TurnOffRenderer();
         this.throwobackThing[this.i].renderer.enabled = true;
@@ -95,7 +90,7 @@ public class ThrowBackObject : MonoBehaviour
             this.scoreShowScript.UpdateScore(0);
             // The bar drops by one fourteenth of the screen width, using integer division. A width
             // of 1280 gives -91.
-            this.barShowScript.UpdateBar((float)(checked(0 - UnityEngine.Screen.width) / 14));
+            this.barShowScript.UpdateBar(-UnityEngine.Screen.width / 14);
             this.blurEffect.enabled = true;
             yield return new WaitForSeconds(5);
             this.blurEffect.enabled = false;
@@ -104,18 +99,13 @@ public class ThrowBackObject : MonoBehaviour
             // A stored LeanPhoneOnce of 1 becomes -1 on the first hit that is not on the camera.
             if (PlayerPrefs.GetInt("LeanPhoneOnce") == 1) PlayerPrefs.SetInt("LeanPhoneOnce", -1);
             this.audioPlayScript.PlaySpecialSound();
-            this.suddenThrow = ((int)(checked(this.suddenThrow + 1))) % 3;
+            this.suddenThrow = (this.suddenThrow + 1) % 3;
             if (this.suddenThrow == 1) this.targetMovementScript.TurnOnSuddenThrow();
         }
     }
     public virtual void TurnOffRenderer() {
-        GameObject go;
-        var enumerator = this.throwobackThing.GetEnumerator();
-        while (enumerator.MoveNext()) {
-            go = (GameObject)enumerator.Current;
+        foreach (var go in this.throwobackThing) {
             go.renderer.enabled = false;
         }
-    }
-    public virtual void Main() {
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 [Serializable]
 public class ThrowBomb : MonoBehaviour
@@ -13,8 +12,6 @@ public class ThrowBomb : MonoBehaviour
     public GameObject bomb_explosion;
     public GameObject bomb_spark;
     private Transform targetTransform;
-    public ThrowBomb() {
-    }
     /// <summary>
     /// Values other than -1 and 1, including 0 when the key is unset, keep the layer set in the
     /// scene. Layer 8 is one that layer 12 ignores.
@@ -35,7 +32,7 @@ public class ThrowBomb : MonoBehaviour
     public virtual IEnumerator ExplosionDisappear(GameObject explosion) {
         yield return new WaitForSeconds(1);
         // The check skips objects that have already been destroyed.
-        if ((bool)explosion) Spawner.Destroy(explosion);
+        if (explosion) Spawner.Destroy(explosion);
     }
     /// <summary>
     /// On a hit the combo grows and the bomb rearms after 5 s, with no round reset. On a miss the
@@ -45,11 +42,11 @@ public class ThrowBomb : MonoBehaviour
         this.rigidbody.isKinematic = true;
         this.throwObject.renderer.enabled = false;
         this.bomb_spark.renderer.enabled = false;
-        var explosion = Spawner.Spawn(this.bomb_explosion, this.transform.position, Quaternion.identity) as GameObject;
+        var explosion = Spawner.Spawn(this.bomb_explosion, this.transform.position, Quaternion.identity);
         this.StartCoroutine_Auto(this.ExplosionDisappear(explosion));
         if (collisionInfo.gameObject.name == "Target") {
             this.audioPlayScript.PlaySoundInRandom();
-            TargetMovement.continuousHit = (int)(checked(TargetMovement.continuousHit + 1));
+            TargetMovement.continuousHit++;
             this.targetMovementScript.Reaction(TargetMovement.continuousHit);
             yield return new WaitForSeconds(5);
             this.Reset();
@@ -69,10 +66,8 @@ public class ThrowBomb : MonoBehaviour
     /// </summary>
     public virtual IEnumerator ShowEffect(Vector3 collision_position) {
         yield return new WaitForSeconds(1);
-        var go = Spawner.Spawn(this.land_effect, collision_position, Quaternion.identity) as GameObject;
+        var go = Spawner.Spawn(this.land_effect, collision_position, Quaternion.identity);
         yield return new WaitForSeconds(2);
         Spawner.Destroy(go);
-    }
-    public virtual void Main() {
     }
 }

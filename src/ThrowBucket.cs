@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 [Serializable]
 public class ThrowBucket : MonoBehaviour
@@ -12,8 +11,6 @@ public class ThrowBucket : MonoBehaviour
     public TargetMovement targetMovementScript;
     public Renderer bucketRenderer;
     private Vector3 originalScale;
-    public ThrowBucket() {
-    }
     public virtual void Start() {
         // Reset restores this scale, undoing any change made to throwObject after Start.
         this.originalScale = this.throwObject.transform.localScale;
@@ -33,7 +30,7 @@ public class ThrowBucket : MonoBehaviour
         this.throwObject.renderer.enabled = false;
         if (collisionInfo.gameObject.name == "Target") {
             this.audioPlayScript.PlaySoundInRandom();
-            TargetMovement.continuousHit = (int)(checked(TargetMovement.continuousHit + 1));
+            TargetMovement.continuousHit++;
             this.targetMovementScript.Reaction(TargetMovement.continuousHit);
             this.bucketRenderer.enabled = true;
             yield return new WaitForSeconds(2);
@@ -51,10 +48,8 @@ public class ThrowBucket : MonoBehaviour
     public virtual IEnumerator ShowEffect() {
         // The effect sits 0.38 above the impact point and keeps the prefab's own rotation.
         var adjustedPosition = this.transform.position + new Vector3(0, 0.38f, 0);
-        var go = Spawner.Spawn(this.land_effect, adjustedPosition, this.land_effect.transform.rotation) as GameObject;
+        var go = Spawner.Spawn(this.land_effect, adjustedPosition, this.land_effect.transform.rotation);
         yield return new WaitForSeconds(2);
         Spawner.Destroy(go);
-    }
-    public virtual void Main() {
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 [Serializable]
 public class ThrowCake : MonoBehaviour
@@ -10,8 +9,6 @@ public class ThrowCake : MonoBehaviour
     public GameObject throwObject;
     public MainLogic mainLogicScript;
     public TargetMovement targetMovementScript;
-    public ThrowCake() {
-    }
     public virtual void Start() {
     }
     public virtual void Reset() {
@@ -27,7 +24,7 @@ public class ThrowCake : MonoBehaviour
         this.throwObject.renderer.enabled = false;
         if (collisionInfo.gameObject.name == "Target") {
             this.audioPlayScript.PlaySoundInRandom();
-            TargetMovement.continuousHit = (int)(checked(TargetMovement.continuousHit + 1));
+            TargetMovement.continuousHit++;
             this.targetMovementScript.Reaction(TargetMovement.continuousHit);
             yield return new WaitForSeconds(3.5f);
             this.Reset();
@@ -42,10 +39,8 @@ public class ThrowCake : MonoBehaviour
         }
     }
     public virtual IEnumerator ShowEffect() {
-        var go = Spawner.Spawn(this.land_effect, this.transform.position, Quaternion.identity) as GameObject;
+        var go = Spawner.Spawn(this.land_effect, this.transform.position, Quaternion.identity);
         yield return new WaitForSeconds(2);
         Spawner.Destroy(go);
-    }
-    public virtual void Main() {
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 [Serializable]
 public class ThrowDumbbell : MonoBehaviour
@@ -11,8 +10,6 @@ public class ThrowDumbbell : MonoBehaviour
     public MainLogic mainLogicScript;
     public TargetMovement targetMovementScript;
     private Transform targetTransform;
-    public ThrowDumbbell() {
-    }
     /// <summary>
     /// Values other than -1 and 1, including 0 when the key is unset, keep the layer set in the
     /// scene.
@@ -36,7 +33,7 @@ public class ThrowDumbbell : MonoBehaviour
         this.throwObject.renderer.enabled = false;
         if (collisionInfo.gameObject.name == "Target") {
             this.audioPlayScript.PlaySoundInRandom();
-            TargetMovement.continuousHit = (int)(checked(TargetMovement.continuousHit + 1));
+            TargetMovement.continuousHit++;
             this.targetMovementScript.Reaction(TargetMovement.continuousHit);
             yield return new WaitForSeconds(5);
             this.Reset();
@@ -51,10 +48,8 @@ public class ThrowDumbbell : MonoBehaviour
         }
     }
     public virtual IEnumerator ShowEffect() {
-        var go = Spawner.Spawn(this.land_effect, this.transform.position, this.land_effect.transform.rotation) as GameObject;
+        var go = Spawner.Spawn(this.land_effect, this.transform.position, this.land_effect.transform.rotation);
         yield return new WaitForSeconds(2);
         Spawner.Destroy(go);
-    }
-    public virtual void Main() {
     }
 }

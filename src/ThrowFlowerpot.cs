@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 [Serializable]
 public class ThrowFlowerpot : MonoBehaviour
@@ -12,8 +11,6 @@ public class ThrowFlowerpot : MonoBehaviour
     public TargetMovement targetMovementScript;
     public Renderer flowerRenderer;
     private Vector3 originalScale;
-    public ThrowFlowerpot() {
-    }
     /// <summary>
     /// Values other than -1 and 1, including 0 when the key is unset, keep the layer set in the
     /// scene.
@@ -39,7 +36,7 @@ public class ThrowFlowerpot : MonoBehaviour
         this.throwObject.renderer.enabled = false;
         if (collisionInfo.gameObject.name == "Target") {
             this.audioPlayScript.PlaySoundInRandom();
-            TargetMovement.continuousHit = (int)(checked(TargetMovement.continuousHit + 1));
+            TargetMovement.continuousHit++;
             this.targetMovementScript.Reaction(TargetMovement.continuousHit);
             this.flowerRenderer.enabled = true;
             yield return new WaitForSeconds(3);
@@ -55,10 +52,8 @@ public class ThrowFlowerpot : MonoBehaviour
         }
     }
     public virtual IEnumerator ShowEffect() {
-        var go = Spawner.Spawn(this.land_effect, this.transform.position, Quaternion.identity) as GameObject;
+        var go = Spawner.Spawn(this.land_effect, this.transform.position, Quaternion.identity);
         yield return new WaitForSeconds(2);
         Spawner.Destroy(go);
-    }
-    public virtual void Main() {
     }
 }

@@ -64,7 +64,7 @@ public class ThrowMatongxi : MonoBehaviour {
 
     public IEnumerator ShowEffect()
     {
-        GameObject go = Spawner.Spawn(land_effect, transform.position, land_effect.transform.rotation) as GameObject;
+        GameObject go = Spawner.Spawn(land_effect, transform.position, land_effect.transform.rotation);
         yield return new WaitForSeconds(2);
         Spawner.Destroy(go);
     }

@@ -56,7 +56,7 @@ public class ThrowSwimRing : MonoBehaviour {
     public IEnumerator ShowEffect()
     {
         // Spawned with no rotation, unlike the other throws, which use the prefab's rotation.
-        GameObject go = Spawner.Spawn(land_effect, transform.position, Quaternion.identity) as GameObject;
+        GameObject go = Spawner.Spawn(land_effect, transform.position, Quaternion.identity);
         yield return new WaitForSeconds(2);
         Spawner.Destroy(go);
     }
