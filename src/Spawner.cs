@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Spawner : MonoBehaviour
@@ -43,7 +41,7 @@ public class Spawner : MonoBehaviour
         }
 
         GameObject result;
-        if (RuntimeServices.EqualityOperator(objectCache, null))
+        if (objectCache == null)
         {
             result = Instantiate(prefab, position, rotation) as GameObject;
         }
