@@ -67,15 +67,15 @@ public class LockedThings : MonoBehaviour
     {
         var totalGold = PlayerPrefs.GetInt("TotalGold");
         // A guaranteed hit costs 10 gold.
-        var i = 10;
+        var price = 10;
         // If it is already active, close the panel without charging again.
         if (mainLogicScript.GetOneHundredPercent())
         {
             showLockTexture = false;
         }
-        else if (totalGold >= i)
+        else if (totalGold >= price)
         {
-            goldAmountShowScript.UpdateGoldAmount(i * -1);
+            goldAmountShowScript.UpdateGoldAmount(-price);
             showLockTexture = false;
             audioPlayScript.PlayCommonSound();
             mainLogicScript.SetOneHundredPercent(true);
@@ -86,10 +86,10 @@ public class LockedThings : MonoBehaviour
     {
         var totalGold = PlayerPrefs.GetInt("TotalGold");
         // Names missing from the price table cost 0.
-        var i = GetNumberOfGoldtoUnLock(touchedObject.name);
-        if (totalGold >= i)
+        var price = GetNumberOfGoldtoUnLock(touchedObject.name);
+        if (totalGold >= price)
         {
-            goldAmountShowScript.UpdateGoldAmount(i * -1);
+            goldAmountShowScript.UpdateGoldAmount(-price);
             // Layer 8 is the bit in MainLogic's selection mask 256, so this moves the object onto
             // the layer MainLogic picks throwables from.
             touchedObject.layer = 8;
@@ -168,37 +168,37 @@ public class LockedThings : MonoBehaviour
 
     public virtual int GetNumberOfGoldtoUnLock(string objectName)
     {
-        var score = default(int);
+        var price = 0;
         switch (objectName)
         {
             case "ThrowBomb":
             {
-                score = 500;
+                price = 500;
                 break;
             }
             case "ThrowFlowerpot":
             {
-                score = 200;
+                price = 200;
                 break;
             }
             case "ThrowFlowervase":
             {
-                score = 100;
+                price = 100;
                 break;
             }
             case "ThrowDumbbell":
             {
-                score = 50;
+                price = 50;
                 break;
             }
             case "ThrowMatongxi":
             {
-                score = 20;
+                price = 20;
                 break;
             }
         }
 
-        return score;
+        return price;
     }
 
     /// <summary>

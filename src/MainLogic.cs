@@ -10,7 +10,7 @@ public class MainLogic : MonoBehaviour
     public Rigidbody throwObject;
     public GameObject touch_effect;
     public Camera cameraPivot;
-    private ResetPosition resetPositonScript;
+    private ResetPosition resetPositionScript;
     private Vector2 touchBegan = Vector2.zero;
     private Vector2 touchEnded = Vector2.zero;
     private float touchBeganTime;
@@ -24,7 +24,7 @@ public class MainLogic : MonoBehaviour
     private float x;
     private float y;
     private float z;
-    private GameObject prefab;
+    private GameObject touchTrail;
     private Ray ray;
     private RaycastHit hit;
     private float velocity_x;
@@ -42,7 +42,7 @@ public class MainLogic : MonoBehaviour
 
     public virtual void Awake()
     {
-        resetPositonScript = (ResetPosition)throwObject.gameObject.GetComponent(typeof(ResetPosition));
+        resetPositionScript = (ResetPosition)throwObject.gameObject.GetComponent(typeof(ResetPosition));
 
         startPosition = throwObject.transform.position;
         startRotation = throwObject.rotation;
@@ -260,12 +260,12 @@ public class MainLogic : MonoBehaviour
             {
                 Debug.DrawLine(ray.origin, hit.point);
 
-                // Sends the previous object back to its rack before resetPositonScript is replaced
+                // Sends the previous object back to its rack before resetPositionScript is replaced
                 // by the new object's.
-                resetPositonScript.MoveToStartPosition();
+                resetPositionScript.MoveToStartPosition();
                 throwObject = hit.rigidbody;
-                resetPositonScript = (ResetPosition)throwObject.gameObject.GetComponent(typeof(ResetPosition));
-                resetPositonScript.MoveToThrowPosition();
+                resetPositionScript = (ResetPosition)throwObject.gameObject.GetComponent(typeof(ResetPosition));
+                resetPositionScript.MoveToThrowPosition();
                 rendererObjectInThrowObject = ((Renderer)throwObject.GetComponentInChildren(typeof(Renderer)))
                     .gameObject;
                 if (throwObject.gameObject.name == "ThrowScoreBoard")
@@ -303,20 +303,20 @@ public class MainLogic : MonoBehaviour
                 touchBegan = touchdata.position;
                 touchBeganTime = Time.time;
                 // The trail effect is placed 10 units in front of the camera.
-                prefab = Spawner.Spawn(touch_effect,
+                touchTrail = Spawner.Spawn(touch_effect,
                     cameraPivot.ScreenToWorldPoint(new Vector3(touchdata.position.x, touchdata.position.y, 10)),
                     Quaternion.identity);
             }
             else if (move0 && (touchdata.fingerId == 0) && touchdata.phase == TouchPhase.Moved)
             {
-                prefab.transform.position =
+                touchTrail.transform.position =
                     cameraPivot.ScreenToWorldPoint(new Vector3(touchdata.position.x, touchdata.position.y, 10));
             }
             else if ((touchdata.fingerId == 0) && move0 &&
                      (touchdata.phase == TouchPhase.Ended || touchdata.phase == TouchPhase.Canceled))
             {
                 touchEnded = touchdata.position;
-                Spawner.Destroy(prefab);
+                Spawner.Destroy(touchTrail);
                 var total_touch_distance = touchEnded - touchBegan;
                 var angle_touch_direction = Mathf.Atan(total_touch_distance.x / total_touch_distance.y) *
                                             Mathf.Rad2Deg;

@@ -22,10 +22,10 @@ public class Menu1 : MonoBehaviour
     private bool showMoreGame = true;
     private bool showNext = true;
     private bool moveCamera = true;
-    private Rect palyRect;
+    private Rect playRect;
     private Rect tutorialRect;
     private Rect openfeintRect;
-    private Rect palyRectEnd;
+    private Rect playRectEnd;
     private Rect tutorialRectEnd;
     private Rect openfeintRectEnd;
     private float fallspeed;
@@ -53,8 +53,8 @@ public class Menu1 : MonoBehaviour
         tutorial.pixelInset = new Rect(0,0,Screen.width,Screen.height);
         // Each start rect is its end rect moved up one screen height. Only the y values change
         // later.
-        palyRect = new Rect(Screen.width/4,Screen.height/4-Screen.height,Screen.width/2,Screen.width/4);
-        palyRectEnd = new Rect(Screen.width/4,Screen.height/4,Screen.width/2,Screen.width/4);
+        playRect = new Rect(Screen.width/4,Screen.height/4-Screen.height,Screen.width/2,Screen.width/4);
+        playRectEnd = new Rect(Screen.width/4,Screen.height/4,Screen.width/2,Screen.width/4);
         // Sits below the play button by its height plus a width/16 gap. The dashboard button
         // repeats this spacing.
         tutorialRect = new Rect(Screen.width/4,Screen.height/4+Screen.width/4+Screen.width/16-Screen.height,Screen.width/2,Screen.width/4);
@@ -70,14 +70,14 @@ public class Menu1 : MonoBehaviour
         // Because h exceeds one screen height, the buttons overshoot and then settle back.
         if(falltime>timeout)
         {
-            palyRect.y = Mathf.MoveTowards(palyRect.y,palyRectEnd.y,Time.deltaTime*Screen.height/2);
+            playRect.y = Mathf.MoveTowards(playRect.y,playRectEnd.y,Time.deltaTime*Screen.height/2);
             tutorialRect.y = Mathf.MoveTowards(tutorialRect.y,tutorialRectEnd.y,Time.deltaTime*Screen.height/2);
             openfeintRect.y = Mathf.MoveTowards(openfeintRect.y,openfeintRectEnd.y,Time.deltaTime*Screen.height/2);
         }
         else
         {         
             // Starts at -3/4 height. After the timeout it reaches height - width/8.
-            palyRect.y = a * falltime * falltime / 2 - (Screen.height*3) / 4;
+            playRect.y = a * falltime * falltime / 2 - (Screen.height*3) / 4;
             tutorialRect.y = a * falltime * falltime / 2 + Screen.height/4+Screen.width/4+Screen.width/16-Screen.height;
             openfeintRect.y = a * falltime * falltime / 2 + Screen.height/4+Screen.width/2+Screen.width/8-Screen.height;
         }
@@ -108,7 +108,7 @@ public class Menu1 : MonoBehaviour
         if(showMenu)
         {
             if(Event.current.type==EventType.Repaint)RectMoveToRect();
-            if(GUI.Button(palyRect,playTexture))
+            if(GUI.Button(playRect,playTexture))
             {
                 showLoadTexture = true;
                 showMenu = false;
@@ -127,7 +127,7 @@ public class Menu1 : MonoBehaviour
                 openFeint.LaunchDashboard();
             }
             // The more-games button stays hidden until the play button reaches its end y.
-            if(!Mathf.Approximately(palyRect.y,palyRectEnd.y))return;
+            if(!Mathf.Approximately(playRect.y,playRectEnd.y))return;
         }
         else if(showTutorial)
         {

@@ -44,9 +44,9 @@ public class MoveCamera : MonoBehaviour
         {
             var toPosition =
                 Mathf.MoveTowards(transform.position.x, -40.85f, Time.deltaTime * 30);
-            var cachePosition6 = transform.position;
-            cachePosition6.x = toPosition;
-            transform.position = cachePosition6;
+            var position = transform.position;
+            position.x = toPosition;
+            transform.position = position;
             return;
         }
 
@@ -55,16 +55,16 @@ public class MoveCamera : MonoBehaviour
             var toPosition =
                 Mathf.MoveTowards(transform.position.x, accelerationtoposition(x, stopMoving, startMoving, endPositionX, -40.85f),
                     Time.deltaTime);
-            var cachePosition7 = transform.position;
-            cachePosition7.x = toPosition;
-            transform.position = cachePosition7;
+            var position = transform.position;
+            position.x = toPosition;
+            transform.position = position;
             return;
         }
         var moveToPosition =
             Mathf.MoveTowards(transform.position.x,endPositionX, Time.deltaTime * 30);
-        var cachePosition5 = transform.position;
-        cachePosition5.x = moveToPosition;
-        transform.position = cachePosition5;
+        var endPosition = transform.position;
+        endPosition.x = moveToPosition;
+        transform.position = endPosition;
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ public class RateHint : MonoBehaviour
 {
     public Texture ratehintTexture;
     public Texture loadlevelTexture;
-    private int switchOnRateHinte;
+    private int switchOnRateHint;
     private bool showLoadTexture;
 
     public virtual void Awake()
@@ -15,15 +15,15 @@ public class RateHint : MonoBehaviour
         enabled = false;
 
         showLoadTexture = false;
-        switchOnRateHinte = PlayerPrefs.GetInt("RateHintOnce");
-        if (switchOnRateHinte == 8)
+        switchOnRateHint = PlayerPrefs.GetInt("RateHintOnce");
+        if (switchOnRateHint == 8)
         {
             enabled = false;
             Destroy(gameObject);
         }
-        else if (switchOnRateHinte >= 4)
+        else if (switchOnRateHint >= 4)
         {
-            switchOnRateHinte = 2;
+            switchOnRateHint = 2;
             PlayerPrefs.SetInt("RateHintOnce", 2);
         }
     }
@@ -45,8 +45,8 @@ public class RateHint : MonoBehaviour
                     Screen.width / 4 * 0.9f), "notnow"))
         {
             // "Not now" restarts the count, so four more calls are needed, and reloads scene 0.
-            switchOnRateHinte = 0;
-            PlayerPrefs.SetInt("RateHintOnce", switchOnRateHinte);
+            switchOnRateHint = 0;
+            PlayerPrefs.SetInt("RateHintOnce", switchOnRateHint);
             Application.LoadLevel(0);
         }
         else
@@ -62,9 +62,9 @@ public class RateHint : MonoBehaviour
     public virtual bool EnoughTimes()
     {
         // Every call is counted and saved. It returns true from the fourth call on.
-        switchOnRateHinte++;
-        PlayerPrefs.SetInt("RateHintOnce", switchOnRateHinte);
-        if (switchOnRateHinte < 4)
+        switchOnRateHint++;
+        PlayerPrefs.SetInt("RateHintOnce", switchOnRateHint);
+        if (switchOnRateHint < 4)
         {
             return false;
         }

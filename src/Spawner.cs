@@ -14,15 +14,15 @@ public class Spawner : MonoBehaviour
     public virtual void Awake()
     {
         spawner = this;
-        var num = 0;
+        var capacity = 0;
         for (var i = 0; i < caches.Length; i++)
         {
             caches[i].Initialize();
-            num += caches[i].cacheSize;
+            capacity += caches[i].cacheSize;
         }
 
         // Pre-sized to the total capacity of all caches.
-        activeCachedObjects = new Hashtable(num);
+        activeCachedObjects = new Hashtable(capacity);
     }
 
     public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation)

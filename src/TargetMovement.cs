@@ -144,27 +144,27 @@ public class TargetMovement : MonoBehaviour {
 	
 	public virtual void CheckLookAngle(){
 		
-		Vector2 camaraPos = new Vector2(0,-40);
+		Vector2 cameraPos = new Vector2(0,-40);
 		Vector2 bossPos = new Vector2(transform.position.z,transform.position.x);
-		Vector2 toTheCamaraPos = camaraPos - bossPos;
+		Vector2 toTheCameraPos = cameraPos - bossPos;
 		  	
 		// Atan2 takes (x, z) deltas in (z, x) order so the result is measured from +z like
 		// eulerAngles.y; adding 360 keeps it positive. The check is a plain difference, so a
 		// heading near 0 against an angle near 360 reads as far apart.
-		float deg = 57.29578f * Mathf.Atan2 (toTheCamaraPos.y, toTheCamaraPos.x)+360;
+		float deg = 57.29578f * Mathf.Atan2 (toTheCameraPos.y, toTheCameraPos.x)+360;
 		float theAngle = Mathf.Abs(deg - transform.eulerAngles.y);
 		
 		if (theAngle < 35){
 			//cast the ray
 			Ray LOSray = new Ray (eye[0].position,  Camera.main.transform.position + new Vector3(0.5f, 0, 0) - eye[0].position);
 			RaycastHit info = new RaycastHit();
-			float distanceToTheCamara = (eye[0].transform.position - Camera.main.transform.position).magnitude;
-			int leyerName=( 1 << 10 );
+			float distanceToTheCamera = (eye[0].transform.position - Camera.main.transform.position).magnitude;
+			int layerMask=( 1 << 10 );
 			Debug.DrawRay(LOSray.origin, 100 * LOSray.direction);
 			// A hit on layer 10 before reaching the camera means something blocks the view; only a
 			// clear line counts as spotting the player, which switches FixedUpdate to the
 			// turn-and-throw branch.
-			if (!Physics.Raycast (LOSray, out info, distanceToTheCamara, leyerName)){
+			if (!Physics.Raycast (LOSray, out info, distanceToTheCamera, layerMask)){
 				NotFind = false;
 				look_time= 0;
 				boss_renderer.material.mainTexture = texture[3];
