@@ -151,7 +151,7 @@ public class TargetMovement : MonoBehaviour {
 		// Atan2 takes (x, z) deltas in (z, x) order so the result is measured from +z like
 		// eulerAngles.y; adding 360 keeps it positive. The check is a plain difference, so a
 		// heading near 0 against an angle near 360 reads as far apart.
-		float deg = 57.29578f * Mathf.Atan2 (toTheCameraPos.y, toTheCameraPos.x)+360;
+		float deg = Mathf.Rad2Deg * Mathf.Atan2 (toTheCameraPos.y, toTheCameraPos.x)+360;
 		float theAngle = Mathf.Abs(deg - transform.eulerAngles.y);
 		
 		if (theAngle < 35){
