@@ -67,10 +67,10 @@ public class TargetMovement : MonoBehaviour {
 		boss_animation = GetComponentInChildren(typeof(Animation)) as Animation;
 		boss_renderer = GetComponentInChildren(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
-		// Start requires child objects named eye0, eye1 and eye2; Find returns null otherwise.
-		eye[0] = (transform.Find("eye0").GetComponent( typeof(Transform) ) as Transform);
-		eye[1] = (transform.Find("eye1").GetComponent( typeof(Transform) ) as Transform);
-		eye[2] = (transform.Find("eye2").GetComponent( typeof(Transform) ) as Transform);
+		// The boss needs child objects named eye0, eye1 and eye2; Find returns null otherwise.
+		eye[0] = transform.Find("eye0");
+		eye[1] = transform.Find("eye1");
+		eye[2] = transform.Find("eye2");
 		
 		//defind wrapping mode(animation mode)
 		boss_animation["up"].wrapMode = WrapMode.ClampForever;
