@@ -20,8 +20,6 @@ public static class Levels
         return go;
     }
 
-    static T Add<T>(GameObject go) where T : Component, new() => go.AddComponent<T>();
-
     static Renderer Mesh<T>(GameObject go, string texture, bool enabled = true) where T : Renderer, new()
     {
         var renderer = go.AddComponent<T>();
@@ -49,14 +47,14 @@ public static class Levels
         var go = Make("Main Camera", -40.85f, 11, 0);
         go.tag = "MainCamera";
         go.transform.rotation = Quaternion.Euler(30, 90, 0);
-        return Add<Camera>(go);
+        return go.AddComponent<Camera>();
     }
 
     static void Menu()
     {
         MainCamera();
-        var tutorial = Add<GUITexture>(Make("Tutorial", 0, 0, 0));
-        var menu = Add<Menu1>(Make("Menu", 0, 0, 0));
+        var tutorial = Make("Tutorial", 0, 0, 0).AddComponent<GUITexture>();
+        var menu = Make("Menu", 0, 0, 0).AddComponent<Menu1>();
         menu.tutorial = tutorial;
         menu.stepTexture = Textures("step0", "step1", "step2", "step3");
         tutorial.texture = menu.stepTexture[0];
@@ -80,8 +78,8 @@ public static class Levels
     static void Game()
     {
         var camera = MainCamera();
-        var moveCamera = Add<MoveCamera>(camera.gameObject);
-        var blur = Add<BlurEffect>(camera.gameObject);
+        var moveCamera = camera.gameObject.AddComponent<MoveCamera>();
+        var blur = camera.gameObject.AddComponent<BlurEffect>();
         blur.enabled = false;
         var eye = Make("Eye_camera", 0, 0, 0, camera.transform);
         eye.layer = 14;
@@ -92,8 +90,8 @@ public static class Levels
         Box(Make("Ground", -25, 0.9f, 0), 30, 1, 40);
 
         var audioObject = Make("Audio", 0, 0, 0);
-        Add<AudioSource>(audioObject);
-        var audio = Add<AudioPlay>(audioObject);
+        audioObject.AddComponent<AudioSource>();
+        var audio = audioObject.AddComponent<AudioPlay>();
         audio.commonSound = Clips("tap", "common1", "spotted2", "spotted3");
         audio.hitSound = Clips("hit0", "hit1", "hit2");
         audio.specialSound = new AudioClip("special");
@@ -102,13 +100,13 @@ public static class Levels
         // The boss walks on the ground between its waypoints, within reach of a throw.
         var target = Make("Target", -33, 2.9f, 0);
         target.layer = 11;
-        Add<Rigidbody>(target).isKinematic = true;
+        target.AddComponent<Rigidbody>().isKinematic = true;
         Box(target, 1, 3, 1);
         Mesh<SkinnedMeshRenderer>(target, "boss0");
-        var clips = Add<Animation>(target);
+        var clips = target.AddComponent<Animation>();
         foreach (var (clip, length) in new[] { ("up", 1f), ("walk", 1f), ("yun", 1.5f), ("L_head", 0.8f), ("R_head", 0.8f), ("yubei", 0.7f), ("throw", 0.5f) })
             clips.AddClip(clip, length);
-        var boss = Add<TargetMovement>(target);
+        var boss = target.AddComponent<TargetMovement>();
         Make("eye0", 0, 1.2f, 0.3f, target.transform);
         Make("eye1", -0.15f, 1.2f, 0.3f, target.transform);
         Make("eye2", 0.15f, 1.2f, 0.3f, target.transform);
@@ -123,16 +121,16 @@ public static class Levels
         var flowersOnBoss = Mesh(Make("FlowersOnBoss", 0, 1.5f, 0, target.transform), "flowers", false);
         var matongxiOnBoss = Mesh(Make("MatongxiOnBoss", 0, 1.5f, 0, target.transform), "matongxi", false);
         var ouch = Make("Ouch", 0, 2, 0, target.transform);
-        Add<Animation>(ouch).AddClip("Ouch", 1);
-        boss.ouchScript = Add<Ouch>(ouch);
+        ouch.AddComponent<Animation>().AddClip("Ouch", 1);
+        boss.ouchScript = ouch.AddComponent<Ouch>();
         boss.ouchScript.rendererInChildren = (SkinnedMeshRenderer)Mesh<SkinnedMeshRenderer>(ouch, "ouch");
         var stars = Make("Stars", -33, 4.4f, 0);
         Mesh(stars, "star0", false);
-        boss.hitEffect = Add<HitEffect>(stars);
+        boss.hitEffect = stars.AddComponent<HitEffect>();
         boss.hitEffect.starTexture = Textures("star0", "star1", "star2");
         boss.audioPlayScript = audio;
 
-        var spawner = Add<Spawner>(Make("Spawner", 0, 0, 0));
+        var spawner = Make("Spawner", 0, 0, 0).AddComponent<Spawner>();
         GameObject Prefab(string name, string texture, int cacheSize, float x = 0, float y = 0, float z = 0)
         {
             var go = Make(name, x, y, z);
@@ -146,30 +144,30 @@ public static class Levels
         var touchEffect = Prefab("TouchEffect", "touch_trail", 2);
         var explosion = Prefab("BombExplosion", "explosion", 2);
 
-        var scoreShow = Add<ScoreShow>(Make("Score", 0, 0, 0));
-        scoreShow.currentScoreTextMesh = Add<TextMesh>(Make("CurrentScore", -34.87f, 10.48f, 1.2f));
-        scoreShow.recordTextMesh = Add<TextMesh>(Make("Record", -34.87f, 10.48f, -1.2f));
+        var scoreShow = Make("Score", 0, 0, 0).AddComponent<ScoreShow>();
+        scoreShow.currentScoreTextMesh = Make("CurrentScore", -34.87f, 10.48f, 1.2f).AddComponent<TextMesh>();
+        scoreShow.recordTextMesh = Make("Record", -34.87f, 10.48f, -1.2f).AddComponent<TextMesh>();
         var goldAmountObject = Make("GoldAmount", -34.87f, 10, 0);
         goldAmountObject.tag = "GoldAmount";
-        Add<TextMesh>(goldAmountObject);
-        var goldAmount = Add<GoldAmountShow>(goldAmountObject);
-        var goldShow = boss.goldShowScript = Add<GoldShow>(Make("Gold", 0, 0, 0));
+        goldAmountObject.AddComponent<TextMesh>();
+        var goldAmount = goldAmountObject.AddComponent<GoldAmountShow>();
+        var goldShow = boss.goldShowScript = Make("Gold", 0, 0, 0).AddComponent<GoldShow>();
         goldShow.coins = Enumerable.Range(0, 10).Select(i => Mesh(Make("Coin" + i, -33, 2.9f, 0), "coin", false).gameObject).ToArray();
         goldShow.target = target.transform;
         goldShow.goldAmountShowScript = goldAmount;
-        var bar = boss.barShowScript = Add<BarShow>(Make("Bar", 0, 0, 0));
+        var bar = boss.barShowScript = Make("Bar", 0, 0, 0).AddComponent<BarShow>();
         bar.barTexture = new Texture("bar");
-        var leanPhone = boss.leanPhoneScript = Add<LeanPhone>(Make("LeanPhone", 0, 0, 0));
-        leanPhone.leanPhoneTexture = Add<GUITexture>(leanPhone.gameObject);
+        var leanPhone = boss.leanPhoneScript = Make("LeanPhone", 0, 0, 0).AddComponent<LeanPhone>();
+        leanPhone.leanPhoneTexture = leanPhone.gameObject.AddComponent<GUITexture>();
         leanPhone.leanPhoneTexture.texture = new Texture("leanphone");
         leanPhone.leanPhoneTexture.pixelInset = new Rect(140, 300, 200, 200);
         boss.scoreShowScript = scoreShow;
 
         var throwBackObject = Make("ThrowBack", hand.transform.position.x, hand.transform.position.y, hand.transform.position.z);
         throwBackObject.layer = 12;
-        Add<Rigidbody>(throwBackObject);
+        throwBackObject.AddComponent<Rigidbody>();
         Box(throwBackObject, 0.5f, 0.5f, 0.5f);
-        var throwBack = boss.throwback = Add<ThrowBackObject>(throwBackObject);
+        var throwBack = boss.throwback = throwBackObject.AddComponent<ThrowBackObject>();
         throwBack.throwobackThing = Enumerable.Range(0, 3)
             .Select(i => Mesh(Make("Throwback" + i, 0, 0, 0, throwBackObject.transform), "throwback" + i).gameObject).ToArray();
         throwBack.barShowScript = bar;
@@ -182,16 +180,16 @@ public static class Levels
         throwBack.scoreShowScript = scoreShow;
         throwBack.goldAmountShowScript = goldAmount;
 
-        var locked = Add<LockedThings>(Make("LockedThings", 0, 0, 0));
+        var locked = Make("LockedThings", 0, 0, 0).AddComponent<LockedThings>();
         locked.audioPlayScript = audio;
         locked.lockTexture = Textures("price_bomb", "price_flowerpot", "price_flowervase", "price_dumbbell", "price_matongxi");
         locked.unlockNowTexture = new Texture("unlock_now");
         locked.nextTimeTexture = new Texture("next_time");
         locked.hitTexture = new Texture("price_100hit");
-        var rateHint = Add<RateHint>(Make("RateHint", 0, 0, 0));
+        var rateHint = Make("RateHint", 0, 0, 0).AddComponent<RateHint>();
         rateHint.ratehintTexture = new Texture("ratehint");
         rateHint.loadlevelTexture = new Texture("loading");
-        Add<Menu2>(Make("Menu2", 0, 0, 0)).rateHint = rateHint;
+        Make("Menu2", 0, 0, 0).AddComponent<Menu2>().rateHint = rateHint;
         Make("ScoreBoardTransform", 0, 0, 0).tag = "ScoreBoardTransform";
 
         // The rack lies on the parapet in view and in reach of the hidden camera: rows of three at
@@ -201,22 +199,22 @@ public static class Levels
         {
             var go = Make(Throwables[i], -41.6f + 0.4f * (i / 3), 10, 0.3f * (i % 3) - 0.3f);
             go.layer = i >= 4 ? 18 : 8;
-            Add<Rigidbody>(go);
+            go.AddComponent<Rigidbody>();
             Box(go, 0.2f, 0.2f, 0.2f);
-            Add<ResetPosition>(go);
+            go.AddComponent<ResetPosition>();
             var mesh = Make(Throwables[i].Substring(5), 0, 0, 0, go.transform);
             Mesh(mesh, mesh.name.ToLowerInvariant());
             items[i] = go.AddComponent(typeof(MainLogic).Assembly.GetType(Throwables[i]));
         }
         var tryMe = Make("TryMe", -41.6f, 10.38f, 0);
         Mesh(tryMe, "tryme", false);
-        Add<TryMe>(tryMe).scoreboardInScene = items[1].gameObject;
+        tryMe.AddComponent<TryMe>().scoreboardInScene = items[1].gameObject;
         var oneHundredPercent = Make("100%Hit", -40.4f, 10, 0);
         oneHundredPercent.layer = 18;
         Box(oneHundredPercent, 0.2f, 0.2f, 0.2f);
         Mesh(oneHundredPercent, "hit100");
 
-        var mainLogic = boss.mainLogic = locked.mainLogicScript = Add<MainLogic>(Make("MainLogic", 0, 0, 0));
+        var mainLogic = boss.mainLogic = locked.mainLogicScript = Make("MainLogic", 0, 0, 0).AddComponent<MainLogic>();
         mainLogic.handMoveAction = Prefab("HandMoveAction", "hand", 0, -38.5f, 10.3f, 0);
         mainLogic.audioPlayScript = audio;
         mainLogic.targetTransform = target.transform;
